@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class SoundEffectsControl : MonoBehaviour
+{
+    private GameManager gManager;
+    private dfSlider _progressBar;
+
+
+    public void Start()
+    {
+        gManager = FindObjectOfType(typeof(GameManager)) as GameManager;
+        if (gManager != null)
+        {
+            _progressBar = GetComponent<dfSlider>();
+            // The slider starts at the current effect volume.
+            _progressBar.Value = gManager.CameraAudio.SoundEffects;
+        }
+    }
+    public void OnValueChanged(dfControl control, float value)
+    {
+        gManager.CameraAudio.SoundEffects = _progressBar.Value;
+    }
+
+    public void ResetValue()
+    {
+        // Reset sets both the slider and the effect volume to 0.5.
+        _progressBar.Value = 0.5f;
+        gManager.CameraAudio.SoundEffects = _progressBar.Value;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class StoreEventListener : MonoBehaviour
+{
+	public StoreEventListener()
+	{
+	}
+}
