@@ -138,7 +138,7 @@ public class AnimationController : MonoBehaviour {
 		{
 			if(go.networkView.viewID == netID)
 			{
-
+				go.networkView.RPC("YourWeaponIs", RPCMode.Others, netID, go.GetComponent<AnimationController>().weaponName);
 			}
 		}
 	}
@@ -1178,6 +1178,8 @@ public class AnimationController : MonoBehaviour {
 	#region === SEND SHOOT OVER NETWORK ===
 	public void ShootOverNetwork()
 	{
+		if (Network.isServer || Network.isClient)
+			networkView.RPC("NetworkShoot", RPCMode.Others);
 	}
 
 	[RPC]

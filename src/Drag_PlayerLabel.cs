@@ -31,15 +31,13 @@ public class Drag_PlayerLabel : MonoBehaviour {
 			transform.parent = args.Target.transform;
 			source.Width =  args.Target.Width;
 
-			// Dropping into the red panel sets the team to BLUE and the blue panel to RED, so the
-			// mapping is crossed; any other panel means no team.
 			if(transform.parent.name == "spnlRedTeam"){
-				Constants.TEAM_PLAYER = Team.BLUE;;
+				Constants.TEAM_PLAYER = (int)Team.Red;
 				source.Width = args.Target.Width;
 			}else if(transform.parent.name == "spnlBlueTeam"){
-				Constants.TEAM_PLAYER = Team.RED;
+				Constants.TEAM_PLAYER = (int)Team.Blue;
 			}else{
-				Constants.TEAM_PLAYER = Team.NONE;
+				Constants.TEAM_PLAYER = (int)Team.Undeclared;
 			}
 			canDestroy = true;
 			// The team change is sent through the GameManager passed in SetPlayerName, so that

@@ -47,6 +47,9 @@ public class GunDefinition {
 		new GunDefinition() { Name = "Rocket_Launcher_BMFG", Cost = 70, Type = 5,  BulletsInClip = 1, BulletsMax = 1, BulletsNow = 1, Pause = 0.98f, Damage = 100 },
 		new GunDefinition() { Name = "SniperStrong", Cost = 99, Type = 4,  BulletsInClip = 1, BulletsMax = 10, BulletsNow = 1, Pause = 0.1f, Damage = 100 },
 		new GunDefinition() { Name = "SPAS", Cost = 35, Type = 2,  BulletsInClip = 5, BulletsMax = 5, BulletsNow = 5, Pause = 0.4f, Damage = 7 },
+		new GunDefinition() { Name = "Frag_Grenade", Cost = 10, Type = 6,  BulletsInClip = 1, BulletsMax = 2, BulletsNow = 1, Pause = 0.5f, Damage = 100 },
+		new GunDefinition() { Name = "SmokeGrenade", Cost = 8, Type = 6,  BulletsInClip = 1, BulletsMax = 2, BulletsNow = 1, Pause = 0.5f, Damage = 10 },
+		new GunDefinition() { Name = "Flashbang", Cost = 8, Type = 6,  BulletsInClip = 1, BulletsMax = 2, BulletsNow = 1, Pause = 0.5f, Damage = 20 },
 	};
 	
 	/// <summary>
@@ -440,6 +443,7 @@ public class GunDefinition {
 	
 	public static void ResetAllStates()
 	{
+		DefaultStats();
 	}
 	
 	/// <summary>

@@ -12,17 +12,17 @@ public class TriggerChild : MonoBehaviour
 
 	void OnTriggerEnter(Collider other)
 	{
-		if (other.tag == "player")
+		if (other.tag == "Player")
 		{
-			transform.GetComponent<TriggerParent>().TriggerOn(triger1);
+			transform.parent.GetComponent<TriggerParent>().TriggerOn(triger1);
 		}
 	}
 
 	void OnTriggerExit(Collider other)
 	{
-		if (other.tag == "player")
+		if (other.tag == "Player")
 		{
-			transform.GetComponent<TriggerParent>().TriggerOff(triger1);
+			transform.parent.GetComponent<TriggerParent>().TriggerOff(triger1);
 		}
 	}
 }

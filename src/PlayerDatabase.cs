@@ -1,0 +1,111 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The server's roster of the session's players, on the object tagged ServerCore. Clients reach
+/// it over RPC, and the server answers each join with GameManager.ServerAllowedJoin.
+/// </summary>
+public class PlayerDatabase : MonoBehaviour
+{
+	List<PlayerDataClass> players = new List<PlayerDataClass>();
+	GameManager gManager;
+
+	public void InitializeMeAsServer(GameManager gm)
+	{
+		gManager = gm;
+		players.Clear();
+	}
+
+	public void TellServerIJoined(GameManager gm, string playerName, int team, int skin)
+	{
+		gManager = gm;
+		if (Network.isServer)
+		{
+			AddPlayer(playerName, team, skin, Network.player);
+		}
+		else
+		{
+			networkView.RPC("AddPlayer", RPCMode.Server, playerName, team, skin, Network.player);
+		}
+	}
+
+	[RPC]
+	void AddPlayer(string playerName, int team, int skin, NetworkPlayer player)
+	{
+		PlayerDataClass data = new PlayerDataClass();
+		data.playerName = playerName;
+		data.playerTeam = team;
+		data.networkPlayer = int.Parse(player.ToString());
+		players.Add(data);
+
+		if (player == Network.player)
+		{
+			gManager.ServerAllowedJoin(player);
+		}
+		else
+		{
+			networkView.RPC("AllowedJoin", RPCMode.Others, player);
+		}
+	}
+
+	[RPC]
+	void AllowedJoin(NetworkPlayer player)
+	{
+		gManager.ServerAllowedJoin(player);
+	}
+
+	[RPC]
+	public void ChangeTeam(int player, int team)
+	{
+		foreach (PlayerDataClass data in players)
+		{
+			if (data.networkPlayer == player)
+			{
+				data.playerTeam = team;
+			}
+		}
+		if (!Network.isServer)
+		{
+			networkView.RPC("ChangeTeam", RPCMode.Server, player, team);
+		}
+	}
+
+	public List<PlayerDataClass> GetAll()
+	{
+		return players;
+	}
+
+	public void ResetAllKills()
+	{
+		foreach (PlayerDataClass data in players)
+		{
+			data.playerKills = 0;
+			data.playerDead = 0;
+		}
+	}
+
+	/// <summary>
+	/// The team whose players have more kills in all; 0 when the teams are level.
+	/// </summary>
+	public int GetVinnerTeam()
+	{
+		int red = 0;
+		int blue = 0;
+		foreach (PlayerDataClass data in players)
+		{
+			if (data.playerTeam == 1)
+			{
+				red += data.playerKills;
+			}
+			else if (data.playerTeam == 2)
+			{
+				blue += data.playerKills;
+			}
+		}
+		if (red == blue)
+		{
+			return 0;
+		}
+		return red > blue ? 1 : 2;
+	}
+}

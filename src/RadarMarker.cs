@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks its object for the radar while enabled.
+/// </summary>
+public class RadarMarker : MonoBehaviour
+{
+}
