@@ -59,6 +59,19 @@ namespace UnityEngine
 
 		public static void AddLevel(int index, Action build) { levels[index] = build; }
 
+		/// <summary>The player quits: scripts get OnApplicationQuit and the settings are saved.</summary>
+		public static void Quit()
+		{
+			Broadcast("OnApplicationQuit");
+			PlayerPrefs.Save();
+		}
+
+		/// <summary>The scene object of that name, an active one first, else an inactive one.</summary>
+		public static GameObject FindAny(string name)
+		{
+			return scene.Where(go => go.name == name).OrderBy(go => go.activeInHierarchy ? 0 : 1).FirstOrDefault();
+		}
+
 		/// <summary>Keeps obj, and every object under it, out of the scene as an asset that Resources.Load returns.</summary>
 		public static void AddAsset(string path, Object asset)
 		{

@@ -58,7 +58,7 @@ namespace UnityEngine
 		internal override Vector3 LocalCenter { get { return center; } }
 		internal override Vector3 LocalSize { get { return new Vector3(radius * 2, height, radius * 2); } }
 
-		/// <summary>Moves axis by axis, stopping against the non-trigger colliders of other objects.</summary>
+		/// <summary>Moves axis by axis, stopping against the non-trigger colliders of other objects; other characters are passed through.</summary>
 		public CollisionFlags Move(Vector3 motion)
 		{
 			CollisionFlags flags = CollisionFlags.None;
@@ -70,7 +70,7 @@ namespace UnityEngine
 				transform.position += Physics.Axis(axis) * steps[axis];
 				foreach (Collider other in Physics.colliders.ToArray())
 				{
-					if (other.isTrigger || !other.Live || other.transform.root == transform.root)
+					if (other.isTrigger || other is CharacterController || !other.Live || other.transform.root == transform.root)
 						continue;
 					Vector3 min, max, otherMin, otherMax;
 					Bounds(out min, out max);
