@@ -90,8 +90,9 @@ public static class GameLevel
 			LevelKit.Make("PortalPlace1", places, new Vector3(0, 1, -10)).transform,
 			LevelKit.Make("PortalPlace2", places, new Vector3(-8, 1, 5)).transform
 		};
-		LevelKit.Box("Ladder", null, new Vector3(-15, 5, 15), new Vector3(2, 10, 2), true).gameObject.AddComponent<Ladder>();
-		LevelKit.Box("LadderWall", null, new Vector3(-16.5f, 4, 16.5f), new Vector3(2, 8, 2), false);
+		LevelKit.Box("Ladder", null, new Vector3(-15.5f, 5, 15.5f), new Vector3(2, 10, 2), true).gameObject.AddComponent<Ladder>();
+		LevelKit.Box("LadderWall", null, new Vector3(-17, 4, 16.5f), new Vector3(6, 8, 1), false);
+		LevelKit.Box("LadderSide", null, new Vector3(-16.5f, 4, 13.5f), new Vector3(1, 8, 7), false);
 		LevelKit.Box("WallLeft", null, new Vector3(20, 1, -20), new Vector3(4, 2, 4), true).tag = "WallLeft";
 		LevelKit.Box("WallRight", null, new Vector3(21, 1, -21), new Vector3(4, 2, 4), true).tag = "WallRight";
 		GameObject generator = LevelKit.Make("EnemyGenerator", null, new Vector3(-25, 1, -25));
@@ -107,10 +108,10 @@ public static class GameLevel
 		return music;
 	}
 
-	static Material Named(Material material, string name)
+	static T Named<T>(T asset, string name) where T : UnityEngine.Object
 	{
-		material.name = name;
-		return material;
+		asset.name = name;
+		return asset;
 	}
 
 	static void Lava(string name, Vector3 position, bool hole)
@@ -120,7 +121,7 @@ public static class GameLevel
 		LavaDeath death = lava.gameObject.AddComponent<LavaDeath>();
 		death.holeLava = hole;
 		death.lava = !hole;
-		LevelKit.Speaker(lava.gameObject, true);
+		LevelKit.Speaker(lava.gameObject, true).clip = Named(new AudioClip(), "Lava");
 		LevelKit.Box("LavaAudio", lava.transform, position, new Vector3(8, 1.2f, 8), true).gameObject.AddComponent<LavaAudioTrigger>();
 	}
 

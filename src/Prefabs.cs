@@ -12,8 +12,11 @@ public static class Prefabs
 	public static GameObject playerLabel;
 	public static GameObject scoreLabel;
 
+	/// <summary>
+	/// The empty name is the clip WeaponAudio maps an unknown weapon to.
+	/// </summary>
 	static readonly string[] sounds = {
-		"Button 1", "BLOCK JUNGLE master1 ogg", "Kasa", "DoorOpen2", "door_opening", "Beton 1", "Metal 1",
+		"", "Button 1", "BLOCK JUNGLE master1 ogg", "Kasa", "DoorOpen2", "door_opening", "Beton 1", "Metal 1",
 		"Pesak (dirt) 1", "Sneg 1", "Trava 1", "Daske 1", "Voda 1", "Bol 1", "Bol 2", "Bol 3", "AK47 single",
 		"AK47", "M16", "Pistolj 2", "Glock", "Pumparica 2", "Bazuka 2", "Grenade launcher", "Sniper 2",
 		"Gatling GUN LOOP", "Minigun solo", "SwordWoosh", "EmptyWeapon"

@@ -49,9 +49,11 @@ public class Host
 				break;
 			case "slide":
 				Slide(args[0], Number(args[1]));
+				Engine.Step();
 				break;
 			case "drag":
 				Report(dfInputManager.Drag(Control(args[0]), Control(args[1])), "no drag from " + args[0] + " to " + args[1]);
+				Engine.Step();
 				break;
 			case "type":
 				GUI.Type(args[0], string.Join(" ", args.Skip(1)));
@@ -66,6 +68,7 @@ public class Host
 				break;
 			case "touch":
 				Report(dfInputManager.Touch(Control(args[0]), Number(args[1]), Number(args[2])), args[0] + " takes no input");
+				Engine.Step();
 				break;
 			case "rpc":
 				Report(Network.Receive(Engine.FindAny(args[0]), args[1], args.Skip(2).ToArray()), "no RPC " + args[1] + " on " + args[0]);
@@ -105,7 +108,10 @@ public class Host
 	{
 		dfControl control = Control(name);
 		if (control != null)
+		{
 			Report(dfInputManager.Click(control), name + " takes no input");
+			Engine.Step();
+		}
 		else if (GUI.Drawn.Contains("button \"" + name + "\""))
 		{
 			GUI.Click(name);
@@ -130,14 +136,14 @@ public class Host
 		GameObject go = Engine.FindAny(name);
 		if (go == null)
 			return name + ": not found";
-		var parts = new List<string> { (go.activeInHierarchy ? "active" : "inactive") + " at " + go.transform.position };
+		var parts = new List<string> { (go.activeInHierarchy ? "active" : "inactive") + " at " + go.transform.position + " facing " + go.transform.eulerAngles };
 		var control = go.GetComponent<dfControl>();
 		if (control != null)
-			parts.Add((control.IsVisible ? "visible" : "hidden") + (control.IsEnabled ? "" : " disabled") + " opacity " + control.Opacity.ToString("0.##", CultureInfo.InvariantCulture));
+			parts.Add((control.IsVisible ? "visible" : "hidden") + (control.IsEnabled ? "" : " disabled") + " opacity " + control.Opacity.ToString("0.##", CultureInfo.InvariantCulture) + " on screen at " + (Vector2)control.RelativePosition);
 		if (go.GetComponent<dfLabel>() != null)
 			parts.Add("text \"" + go.GetComponent<dfLabel>().Text + "\"");
 		if (go.GetComponent<dfButton>() != null)
-			parts.Add("text \"" + go.GetComponent<dfButton>().Text + "\"");
+			parts.Add("text \"" + go.GetComponent<dfButton>().Text + "\" sprite \"" + go.GetComponent<dfButton>().BackgroundSprite + "\"");
 		if (go.GetComponent<dfSlider>() != null)
 			parts.Add("value " + go.GetComponent<dfSlider>().Value.ToString(CultureInfo.InvariantCulture));
 		if (go.GetComponent<dfProgressBar>() != null)

@@ -66,9 +66,16 @@ namespace UnityEngine
 			PlayerPrefs.Save();
 		}
 
-		/// <summary>The scene object of that name, an active one first, else an inactive one.</summary>
+		/// <summary>The scene object of that name, an active one first, else an inactive one; "parent/child" names a child.</summary>
 		public static GameObject FindAny(string name)
 		{
+			int slash = name.LastIndexOf('/');
+			if (slash > 0)
+			{
+				GameObject parent = FindAny(name.Substring(0, slash));
+				Transform child = parent == null ? null : parent.transform.FindChild(name.Substring(slash + 1));
+				return child == null ? null : child.gameObject;
+			}
 			return scene.Where(go => go.name == name).OrderBy(go => go.activeInHierarchy ? 0 : 1).FirstOrDefault();
 		}
 
@@ -163,8 +170,27 @@ namespace UnityEngine
 
 		internal static IEnumerable<GameObject> ActiveObjects() { return scene.Where(go => go.activeInHierarchy).ToArray(); }
 
+		/// <summary>
+		/// As the engine's serializer does, the saved array and list fields of a new script hold
+		/// empty collections, not null.
+		/// </summary>
+		static void InitializeSerialized(Component c)
+		{
+			for (Type t = c.GetType(); t != null && !IsLibraryType(t); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || f.GetValue(c) != null)
+						continue;
+					if (f.FieldType.IsArray)
+						f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+					else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+						f.SetValue(c, Activator.CreateInstance(f.FieldType));
+				}
+		}
+
 		internal static void ComponentAdded(Component c)
 		{
+			InitializeSerialized(c);
 			var b = c as MonoBehaviour;
 			if (b != null)
 				behaviours.Add(b);
