@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,18 +10,40 @@ using Xunit;
 /// <summary>
 /// Each test starts the game afresh in the host, with the game's static state as at a new start.
 /// </summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
+	static readonly FieldInfo[] gunFields = typeof(GunDefinition).GetFields();
+	static readonly GunDefinition[] startGuns = GunDefinition.AllGuns.Select(Copy).ToArray();
+	static readonly object[] startConstants = typeof(Constants).GetFields().Select(f => f.GetValue(null)).ToArray();
+
 	protected readonly StringWriter log = new StringWriter();
+	protected readonly string prefsFile = Path.GetTempFileName();
 	protected Host host;
 
 	protected GameTest()
 	{
-		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", null);
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
 		Environment.SetEnvironmentVariable("WWW_HOSTS", null);
-		foreach (Type type in new[] { typeof(GunDefinition), typeof(Constants), typeof(Helpers), typeof(FollowObjectSorter) })
-			type.TypeInitializer?.Invoke(null, null);
+		for (int i = 0; i < startGuns.Length; i++)
+			foreach (FieldInfo f in gunFields)
+				f.SetValue(GunDefinition.AllGuns[i], f.GetValue(startGuns[i]));
+		FieldInfo[] constants = typeof(Constants).GetFields();
+		for (int i = 0; i < constants.Length; i++)
+			constants[i].SetValue(null, startConstants[i]);
 		OnePF.OpenIAB.storePays = false;
+		host = new Host(log);
+	}
+
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", null);
+		File.Delete(prefsFile);
+	}
+
+	/// <summary>Quits and starts the game again with the same saved settings.</summary>
+	protected void Restart()
+	{
+		host.Quit();
 		host = new Host(log);
 	}
 
@@ -32,12 +56,34 @@ public abstract class GameTest
 	/// <summary>From the main menu into the game level, past the splash screen.</summary>
 	protected GameManager EnterGame()
 	{
-		Run("click btnPlay", "wait 2", "click splash", "wait 0.1");
+		Run("click btnPlay", "wait 2", "click splash");
 		return (GameManager)UnityEngine.Object.FindObjectOfType(typeof(GameManager));
 	}
+
+	static GunDefinition Copy(GunDefinition gun)
+	{
+		var copy = new GunDefinition();
+		foreach (FieldInfo f in gunFields)
+			f.SetValue(copy, f.GetValue(gun));
+		return copy;
+	}
+
+	protected static GameObject Player { get { return Helpers.GetShooter(); } }
 
 	protected static T Find<T>(string name) where T : Component
 	{
 		return Engine.FindAny(name).GetComponent<T>();
 	}
+
+	/// <summary>A monster from the game's pool, standing still at a place of its own.</summary>
+	protected static EnemyHp Monster(GameManager gm, Vector3 position)
+	{
+		GameObject monster = PoolManager.Pools["Monsters"].Spawn(gm.monsters[0], position, Quaternion.identity);
+		EnemyAI ai = monster.GetComponent<EnemyAI>();
+		ai.spot1 = ai.spot2 = ai.goTo = new GameObject("spot").transform;
+		ai.goTo.position = position;
+		return monster.GetComponent<EnemyHp>();
+	}
+
+	protected bool Logged(string text) { return log.ToString().Contains(text); }
 }
