@@ -51,6 +51,11 @@ public class MainMenuTests : GameTest
 		Assert.Equal(6, PlayerPrefs.GetInt("SmokeGrenade"));
 		Assert.Equal("8 pixel coins to buy 3 bombs ", Find<dfButton>("SmokeGrenade/cena").Text);
 		Assert.Equal(17, Find<Shop>("Shop").Coins);
+
+		smoke.BulletsNow = 0;
+		Restart();
+		Assert.Equal(1, smoke.BulletsNow);
+		Assert.Equal(5, smoke.BulletsMax);
 	}
 
 	[Fact]

@@ -116,6 +116,7 @@ public class Host
 		{
 			GUI.Click(name);
 			Engine.Step();
+			Engine.Step();
 		}
 		else
 			output.WriteLine("nothing to click named " + name);
