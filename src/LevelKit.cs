@@ -120,22 +120,15 @@ public static class LevelKit
 	}
 
 	/// <summary>
-	/// A blank clip registered under the path the code loads, named after its last part.
+	/// Blank placeholder art (a clip, a material) registered under the path the code loads, named
+	/// after its last part.
 	/// </summary>
-	public static AudioClip Sound(string path)
+	public static T Placeholder<T>(string path) where T : UnityEngine.Object, new()
 	{
-		AudioClip clip = new AudioClip();
-		clip.name = path.Substring(path.LastIndexOf('/') + 1);
-		Engine.AddAsset(path, clip);
-		return clip;
-	}
-
-	public static Material Art(string path)
-	{
-		Material material = new Material();
-		material.name = path.Substring(path.LastIndexOf('/') + 1);
-		Engine.AddAsset(path, material);
-		return material;
+		T asset = new T();
+		asset.name = path.Substring(path.LastIndexOf('/') + 1);
+		Engine.AddAsset(path, asset);
+		return asset;
 	}
 
 	public static AudioSource Speaker(GameObject go, bool loop)

@@ -31,25 +31,25 @@ public static class Prefabs
 	{
 		foreach (string sound in sounds)
 		{
-			LevelKit.Sound("Audio/muzika/" + sound);
+			LevelKit.Placeholder<AudioClip>("Audio/muzika/" + sound);
 		}
 		for (int i = 1; i <= 11; i++)
 		{
-			LevelKit.Sound("Audio/Dnevna/Day" + i);
-			LevelKit.Sound("Audio/Nocna/Night" + i);
-			LevelKit.Art("AvatarSkins/skin" + (i - 1));
+			LevelKit.Placeholder<AudioClip>("Audio/Dnevna/Day" + i);
+			LevelKit.Placeholder<AudioClip>("Audio/Nocna/Night" + i);
+			LevelKit.Placeholder<Material>("AvatarSkins/skin" + (i - 1));
 		}
 		for (int i = 1; i <= 3; i++)
 		{
-			LevelKit.Sound("Audio/Grmljavina/thunder" + i);
+			LevelKit.Placeholder<AudioClip>("Audio/Grmljavina/thunder" + i);
 		}
 		foreach (string creep in new[] { "Spider", "Darkman", "Yeti", "Zombie" })
 		{
-			LevelKit.Sound("Audio/Kripovi/" + creep);
+			LevelKit.Placeholder<AudioClip>("Audio/Kripovi/" + creep);
 		}
-		LevelKit.Art("AvatarSkins/skinHited");
-		LevelKit.Art("Mesec/sunce");
-		LevelKit.Art("Mesec/mesec");
+		LevelKit.Placeholder<Material>("AvatarSkins/skinHited");
+		LevelKit.Placeholder<Material>("Mesec/sunce");
+		LevelKit.Placeholder<Material>("Mesec/mesec");
 
 		GameObject explosion = Effect("eksplozija", "blast", "dim", "trunje");
 		Engine.AddAsset("Weapons/Bombs/eksplozija", explosion);

@@ -111,6 +111,12 @@ namespace UnityEngine
 			{
 				LogException(e);
 			}
+			EndDeferred(outer);
+		}
+
+		/// <summary>Ends a stretch of held-back activation: an outer one takes over what was made, else it comes alive now.</summary>
+		static void EndDeferred(List<Component> outer)
+		{
 			List<Component> made = deferred;
 			deferred = outer;
 			if (outer != null)
@@ -418,14 +424,7 @@ namespace UnityEngine
 				if (from != null && !(from is Transform))
 					CopyFields(from, (Component)pair.Value, map);
 			}
-			List<Component> made = deferred;
-			deferred = outer;
-			if (outer != null)
-				outer.AddRange(made);
-			else
-				foreach (Component c in made)
-					if (!c.destroyed && c.gameObject.activeInHierarchy)
-						Activate(c);
+			EndDeferred(outer);
 			return original is GameObject ? (Object)copy : map[original];
 		}
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, MiddleCenter }
+	public enum TextAnchor { MiddleCenter }
 
 	public class GUIStyle
 	{

@@ -13,12 +13,6 @@ namespace UnityEngine
 		[NonSerialized] readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
 		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
-
-		public float GetFloat(string propertyName)
-		{
-			float value;
-			return floats.TryGetValue(propertyName, out value) ? value : 0f;
-		}
 	}
 
 	public class Mesh : Object
@@ -125,7 +119,6 @@ namespace UnityEngine
 		internal AnimationClip clip;
 		internal bool playing;
 
-		public string name;
 		public float speed = 1f;
 		public float time;
 		public float length { get { return clip.length; } }
@@ -154,7 +147,7 @@ namespace UnityEngine
 			get
 			{
 				if (states == null)
-					states = clips.ToDictionary(c => c.name, c => new AnimationState { name = c.name, clip = c });
+					states = clips.ToDictionary(c => c.name, c => new AnimationState { clip = c });
 				return states;
 			}
 		}

@@ -10,7 +10,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Method)]
 	public sealed class RPC : Attribute { }
 
-	public enum RPCMode { Server, Others, OthersBuffered, All, AllBuffered }
+	public enum RPCMode { Server, Others, All }
 
 	public enum NetworkConnectionError { NoError = 0 }
 
@@ -144,11 +144,11 @@ namespace UnityEngine
 
 		public void RPC(string name, RPCMode mode, params object[] args)
 		{
-			bool here = mode == RPCMode.All || mode == RPCMode.AllBuffered || (mode == RPCMode.Server && Network.isServer);
-			if (mode != RPCMode.All && mode != RPCMode.AllBuffered && !here)
+			if (mode == RPCMode.Others || (mode == RPCMode.Server && !Network.isServer))
+			{
 				Debug.Log("RPC " + name + "(" + string.Join(", ", args.Select(a => a == null ? "null" : a.ToString())) + ") sent to " + mode);
-			if (!here)
 				return;
+			}
 			bool found = false;
 			foreach (Component c in gameObject.components.ToArray())
 			{
