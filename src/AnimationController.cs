@@ -1178,7 +1178,7 @@ public class AnimationController : MonoBehaviour {
 	#region === SEND SHOOT OVER NETWORK ===
 	public void ShootOverNetwork()
 	{
-		if (Network.isServer || Network.isClient)
+		if(Network.isServer || Network.isClient)
 			networkView.RPC("NetworkShoot", RPCMode.Others);
 	}
 
