@@ -133,7 +133,7 @@ public static class GameLevel
 		gui.AddComponent<dfInputManager>().levelNumber = 1;
 		Transform root = gui.transform;
 		Shop shop = LevelKit.Add<Shop>("Shop", root);
-		shop.info = LevelKit.Info(root);
+		LevelKit.Info(root);
 		LevelKit.Label("lblCoins", root, "0").gameObject.AddComponent<CoinsControl>();
 		LevelKit.Label("DragCursor", root, string.Empty).gameObject.AddComponent<Drag_Cursor>();
 

@@ -72,13 +72,12 @@ public static class LevelKit
 	/// <summary>
 	/// The notice label: its tween fades it out, and its tween group plays that tween.
 	/// </summary>
-	public static dfLabel Info(Transform parent)
+	public static void Info(Transform parent)
 	{
 		dfLabel info = Label("Info", parent, string.Empty);
 		info.Opacity = 0;
 		dfTweenFloat fade = Tween(info, "Fade", info, "Opacity", 1, 0, 3);
 		info.gameObject.AddComponent<dfTweenGroup>().Tweens.Add(fade);
-		return info;
 	}
 
 	public static BoxCollider Box(string name, Transform parent, Vector3 position, Vector3 size, bool trigger)

@@ -30,13 +30,12 @@ public static class MainMenuLevel
 		Transform root = gui.transform;
 
 		LevelKit.Label("lblCoins", root, "0").gameObject.AddComponent<CoinsControl>();
-		dfLabel info = LevelKit.Info(root);
+		LevelKit.Info(root);
 		LevelKit.Button("btnPlay", root, "Play", dfManager.PlayGame);
 		VolumeSlider("sldMusic", root, cameraAudio, true);
 		VolumeSlider("sldEffects", root, cameraAudio, false);
 
 		Shop shop = LevelKit.Add<Shop>("Shop", root);
-		shop.info = info;
 		dfPanel pnlShop = LevelKit.Control<dfPanel>("pnlShop", root, 0, 100, 600, 400);
 		ShopEntries(shop, pnlShop.transform);
 
