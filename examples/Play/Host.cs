@@ -137,9 +137,11 @@ public class Host
 		GameObject go = Engine.FindAny(name);
 		if (go == null)
 			return name + ": not found";
-		var parts = new List<string> { (go.activeInHierarchy ? "active" : "inactive") + " at " + go.transform.position + " facing " + go.transform.eulerAngles };
 		var control = go.GetComponent<dfControl>();
-		if (control != null)
+		var parts = new List<string> { go.activeInHierarchy ? "active" : "inactive" };
+		if (control == null)
+			parts[0] += " at " + go.transform.position + " facing " + go.transform.eulerAngles;
+		else
 			parts.Add((control.IsVisible ? "visible" : "hidden") + (control.IsEnabled ? "" : " disabled") + " opacity " + control.Opacity.ToString("0.##", CultureInfo.InvariantCulture) + " on screen at " + (Vector2)control.RelativePosition);
 		if (go.GetComponent<dfLabel>() != null)
 			parts.Add("text \"" + go.GetComponent<dfLabel>().Text + "\"");
