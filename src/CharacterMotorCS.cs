@@ -22,7 +22,7 @@ public class CharacterMotorCS : MonoBehaviour
 	[HideInInspector]
 	public bool grounded = true;
 	public CharacterMotorMovement movement = new CharacterMotorMovement();
-	public float jumpHeight = 1f;
+	float jumpHeight = 1f;
 
 	CharacterController controller;
 	float verticalSpeed;

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class HealthAndDamage : MonoBehaviour
 {
-	public int team;
+	int team;
 	private GameManager gameManager;
 	private dfProgressBar progressBar;
 

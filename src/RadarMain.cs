@@ -8,7 +8,7 @@ using UnityEngine;
 public class RadarMain : MonoBehaviour
 {
 	public GameObject target;
-	public float range = 50f;
+	float range = 50f;
 	bool visible;
 	dfPanel panel;
 	List<dfSprite> blips = new List<dfSprite>();
