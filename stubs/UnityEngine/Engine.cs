@@ -31,8 +31,6 @@ namespace UnityEngine
 		static int levelToLoad = -1;
 		static AsyncOperation loading;
 
-		internal static bool building { get { return deferred != null; } }
-
 		/// <summary>Forgets every object, level, asset, setting and input, as a fresh start of the player.</summary>
 		public static void Reset()
 		{

@@ -91,9 +91,9 @@ namespace UnityEngine
 	{
 		public Vector3 velocity = Vector3.zero;
 		public bool useGravity = true;
-		public float mass = 1f;
 
-		public void AddForce(Vector3 force) { velocity += force * (Time.fixedDeltaTime / mass); }
+		/// <summary>A force over one fixed step on a body of unit mass.</summary>
+		public void AddForce(Vector3 force) { velocity += force * Time.fixedDeltaTime; }
 	}
 
 	public static class Physics
