@@ -24,13 +24,19 @@ public abstract class GameTest : IDisposable
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
 		Environment.SetEnvironmentVariable("WWW_HOSTS", null);
+		OnePF.OpenIAB.storePays = false;
+		Start();
+	}
+
+	/// <summary>A new start of the game: its static state as the process begins, the saved settings from the file.</summary>
+	void Start()
+	{
 		for (int i = 0; i < startGuns.Length; i++)
 			foreach (FieldInfo f in gunFields)
 				f.SetValue(GunDefinition.AllGuns[i], f.GetValue(startGuns[i]));
 		FieldInfo[] constants = typeof(Constants).GetFields();
 		for (int i = 0; i < constants.Length; i++)
 			constants[i].SetValue(null, startConstants[i]);
-		OnePF.OpenIAB.storePays = false;
 		host = new Host(log);
 	}
 
@@ -44,7 +50,7 @@ public abstract class GameTest : IDisposable
 	protected void Restart()
 	{
 		host.Quit();
-		host = new Host(log);
+		Start();
 	}
 
 	protected void Run(params string[] commands)
