@@ -209,9 +209,10 @@ public static class GameLevel
 		LevelKit.Button("btnEffectsReset", t, "Reset", effects.ResetValue);
 
 		dfSlider musicSlider = LevelKit.Add<dfSlider>("sldMusic", t);
-		musicSlider.Value = 0.5f;
+		musicSlider.Value = PlayerPrefs.HasKey("MusicInBackground") ? PlayerPrefs.GetFloat("MusicInBackground") : 0.5f;
 		gm.backgroundSlider = musicSlider;
 		dfTweenFloat fadeOut = LevelKit.Tween(musicSlider, "Fade Out", musicSlider, "Value", 0.5f, 0, 2);
+		fadeOut.SyncStartValueWhenRun = true;
 		LevelKit.Tween(musicSlider, "Fade In", musicSlider, "Value", 0, 0.5f, 2);
 		musicSlider.ValueChanged += (control, value) => gm.CameraAudio.MusicInBackground = value;
 		fadeOut.TweenCompleted += sender => music.ChangeSound();

@@ -1930,6 +1930,7 @@ public class GameManager : MonoBehaviour
                     gunSelected.BulletsMax = 0;
                 }
                 this.sniperClicked = false;
+                ShowBullets();
             }
         }
         else if (gunSelected.BulletsMax > 0)

@@ -455,12 +455,12 @@ public class GunDefinition {
 	}
 	
 	/// <summary>
-	/// Owned names in catalogue order, unsorted. This order differs from AllActivateGuns, so an
-	/// index into one list does not match the other.
+	/// Owned names sorted by name, in the order of AllActivateGuns, so an index into one list
+	/// matches the other.
 	/// </summary>
 	internal static List<string> AllActivateGunsName()
 	{
-		return AllGuns.Where(g => g.Activate).Select(n => n.Name).ToList();
+		return AllGuns.Where(g => g.Activate).OrderBy(g => g.Name).Select(n => n.Name).ToList();
 	}
 	
 	/// <summary>

@@ -14,12 +14,12 @@ public class GunsItemInfo : MonoBehaviour {
 	
 	public void Start() {
 		
-		// Taken once at Start, so weapons bought later are missing until the object is restarted.
-		descriptions = GunDefinition.AllActivateGunsName();
 		label = GetComponent<dfLabel>();
 	}
 	
 	private void Update() {
+		// Taken each frame, so weapons bought later are named too.
+		descriptions = GunDefinition.AllActivateGunsName();
 		if( scroller == null || descriptions == null || descriptions.Count == 0 )
 			return;
 		

@@ -34,7 +34,7 @@ public static class Helpers
 				PlayerPrefs.SetInt("SmokeGrenade", i);
 				break;
 			case "Frag_Grenade":
-				PlayerPrefs.SetInt("FragGrenade", i);
+				PlayerPrefs.SetInt("Frag_Grenade", i);
 				break;
 		}
 	}
@@ -63,7 +63,7 @@ public static class Helpers
 		{
 			i=-1;
 		}
-		PlayerPrefs.SetInt("FragGrenade", i);
+		PlayerPrefs.SetInt("Frag_Grenade", i);
 	}
 	
 	static public int GetFlashbang()
@@ -94,7 +94,7 @@ public static class Helpers
 	
 	static public int GetFragGrenade()
 	{
-		int i = PlayerPrefs.GetInt("FragGrenade");
+		int i = PlayerPrefs.GetInt("Frag_Grenade");
 		if( i == 0 ){
 			i=3;
 		}

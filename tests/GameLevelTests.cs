@@ -47,9 +47,11 @@ public class GameLevelTests : GameTest
 		GameManager gm = EnterGame();
 		Assert.Equal("AK47", gm.GunDefinition.Name);
 		Assert.Equal("30/30", Find<dfLabel>("lblAmmo").Text);
+		Assert.Equal("AK47", Find<dfLabel>("lblWeaponName").Text);
 
-		Run("key Comma");
+		Run("key Comma", "wait 0.02");
 		Assert.Equal("SniperStrong", gm.GunDefinition.Name);
+		Assert.Equal("SniperStrong", Find<dfLabel>("lblWeaponName").Text);
 		Assert.Equal("1/10", Find<dfLabel>("lblAmmo").Text);
 		Assert.True(gm.btnSniper.IsVisible);
 		Assert.False(gm.btnReload.IsVisible);
@@ -125,8 +127,7 @@ public class GameLevelTests : GameTest
 		Assert.False(gm.sniper.IsVisible);
 		Assert.Equal(65f, gm.MainCamera.fieldOfView);
 		Run("wait 2");
-		Assert.Equal(1, gm.GunDefinition.BulletsNow);
-		Assert.Equal(9, gm.GunDefinition.BulletsMax);
+		Assert.Equal("1/9", Find<dfLabel>("lblAmmo").Text);
 	}
 
 	[Fact]

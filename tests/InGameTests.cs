@@ -14,9 +14,10 @@ public class InGameTests : GameTest
 		Run("click btnShop", "click btnWeapons", "click btnShowGlock");
 		Assert.True(gm.pnlWeapons.IsVisible);
 		Assert.True(gm.Glock.IsVisible);
-		Run("click AK47");
+		Run("click AK47", "wait 0.02");
 		Assert.Equal(2, Find<dfPanel>("Scroller").Controls.Count);
 		Assert.Equal("AK47", gm.GunDefinition.Name);
+		Assert.Equal("AK47", Find<dfLabel>("lblWeaponName").Text);
 
 		gm.GunDefinition.BulletsNow = 3;
 		Player.GetComponent<PlayerHealth>().Health = 40;

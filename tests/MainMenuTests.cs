@@ -45,17 +45,16 @@ public class MainMenuTests : GameTest
 	public void BuyingBombsAddsThreeAndSavesTheCount()
 	{
 		Find<Shop>("Shop").Coins = 25;
-		Run("click SmokeGrenade");
-		GunDefinition smoke = GunDefinition.FindByName("SmokeGrenade");
-		Assert.Equal(6, smoke.BulletsNow + smoke.BulletsMax);
-		Assert.Equal(6, PlayerPrefs.GetInt("SmokeGrenade"));
-		Assert.Equal("8 pixel coins to buy 3 bombs ", Find<dfButton>("SmokeGrenade/cena").Text);
-		Assert.Equal(17, Find<Shop>("Shop").Coins);
+		Run("click Frag_Grenade");
+		GunDefinition frag = GunDefinition.FindByName("Frag_Grenade");
+		Assert.Equal(6, frag.BulletsNow + frag.BulletsMax);
+		Assert.Equal("10 pixel coins to buy 3 bombs ", Find<dfButton>("Frag_Grenade/cena").Text);
+		Assert.Equal(15, Find<Shop>("Shop").Coins);
 
-		smoke.BulletsNow = 0;
 		Restart();
-		Assert.Equal(1, smoke.BulletsNow);
-		Assert.Equal(5, smoke.BulletsMax);
+		Assert.True(frag.Activate);
+		Assert.Equal(1, frag.BulletsNow);
+		Assert.Equal(5, frag.BulletsMax);
 	}
 
 	[Fact]

@@ -129,14 +129,16 @@ public class WorldTests : GameTest
 	[Fact]
 	public void WalkingAheadPassesSoundsSegmentsMusicDoorAndWalls()
 	{
+		PlayerPrefs.SetFloat("MusicInBackground", 0.2f);
 		GameManager gm = EnterGame();
+		Assert.Equal(0.2f, gm.backgroundSlider.Value);
 		Run("axis Vertical 1", "wait 1");
 		Assert.Equal("Trava 1", Find<AudioSource>("Walking").clip.name);
 		Run("wait 1.3");
 		Assert.True(Engine.FindAny("SegmentOn").activeSelf);
 		Assert.False(Engine.FindAny("SegmentOff").activeSelf);
 		Run("wait 1.5");
-		Assert.InRange(gm.backgroundSlider.Value, 0.05f, 0.45f);
+		Assert.InRange(gm.backgroundSlider.Value, 0.01f, 0.19f);
 		Run("wait 1");
 		Assert.True(Find<Animation>("Door").IsPlaying("Take 001"));
 		Assert.Equal("DoorOpen2", Player.audio.lastOneShot.name);
@@ -144,8 +146,9 @@ public class WorldTests : GameTest
 		Assert.True(Find<Animation>("Walls").isPlaying);
 		Assert.Equal("Pesak (dirt) 1", Find<AudioSource>("Walking").clip.name);
 		Run("wait 2");
-		Assert.Equal(0.5f, gm.backgroundSlider.Value);
-		Assert.Equal(0.5f, gm.CameraAudio.backgroundAudioSource.volume);
+		Assert.Equal(0.2f, gm.backgroundSlider.Value);
+		Assert.Equal(0.2f, gm.CameraAudio.backgroundAudioSource.volume);
+		Assert.Equal(0.2f, PlayerPrefs.GetFloat("MusicInBackground"));
 		Run("wait 4");
 		Assert.Equal(89, Player.transform.position.z, 1);
 	}

@@ -19,6 +19,7 @@ public class dfTweenFloat : dfTweenPlayableBase
 	public float StartValue;
 	public float EndValue = 1f;
 	public float Length = 1f;
+	public bool SyncStartValueWhenRun;
 	bool playing;
 	float elapsed;
 
@@ -26,6 +27,8 @@ public class dfTweenFloat : dfTweenPlayableBase
 
 	public override void Play()
 	{
+		if (SyncStartValueWhenRun && Target != null)
+			StartValue = Read();
 		playing = true;
 		elapsed = 0;
 		Apply(StartValue);
@@ -45,6 +48,12 @@ public class dfTweenFloat : dfTweenPlayableBase
 		playing = false;
 		if (TweenCompleted != null)
 			TweenCompleted(this);
+	}
+
+	float Read()
+	{
+		PropertyInfo property = Target.GetType().GetProperty(MemberName);
+		return (float)(property != null ? property.GetValue(Target) : Target.GetType().GetField(MemberName).GetValue(Target));
 	}
 
 	void Apply(float value)
