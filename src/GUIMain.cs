@@ -34,12 +34,6 @@ public class GUIMain : MonoBehaviour
 
 	bool roomDelayPassed;
 
-	void Awake()
-	{
-		// Keeps the menu alive across level loads so the network callbacks below still reach it.
-		DontDestroyOnLoad(this);
-	}
-	
 	// Use this for initialization
 	void Start()
 	{
@@ -236,7 +230,6 @@ public class GUIMain : MonoBehaviour
 			{
 				roomsOnPasswordWorld.Add(aRoom);
 			}
-			MasterServer.ClearHostList();
 		}
 		roomDelayPassed = true;
 	}
@@ -284,8 +277,7 @@ public class GUIMain : MonoBehaviour
 	// When client disconnects from server, basically do a reload of the level
 	void OnDisconnectedFromServer()
 	{
-		// Reloading the current level resets the scene, while this object survives because of
-		// DontDestroyOnLoad.
+		// Reloading the current level resets the scene, this object with it.
 		Application.LoadLevel(Application.loadedLevel);
 	}
 	

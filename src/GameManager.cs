@@ -708,6 +708,7 @@ public class GameManager : MonoBehaviour
     public void JustEnteredRoomOnJoin()
     {
         int indexSkin = PlayerPrefs.GetInt("AvatarSkin");
+        playerName = PlayerPrefs.GetString("playerName");
 
         if (this.pDatabase == null)
         {
@@ -799,6 +800,8 @@ public class GameManager : MonoBehaviour
 		
 		//activate gun scroller
 		acrollerGuns.enabled = true;
+        if (gunSelected != null)
+            animController.ChangeWeapon(gunSelected);
 
         Hud.SetActive(true);
         pnlOptions.SetActive(true);

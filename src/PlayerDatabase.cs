@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The server's roster of the session's players, on the object tagged ServerCore. Clients reach
-/// it over RPC, and the server answers each join with GameManager.ServerAllowedJoin.
+/// The session's roster of players, on the object tagged ServerCore. The server keeps it and hands
+/// every other peer a copy; clients reach it over RPC, and the server answers each join with
+/// GameManager.ServerAllowedJoin.
 /// </summary>
 public class PlayerDatabase : MonoBehaviour
 {
@@ -37,6 +38,7 @@ public class PlayerDatabase : MonoBehaviour
 		data.playerTeam = team;
 		data.networkPlayer = int.Parse(player.ToString());
 		players.Add(data);
+		SendRoster();
 
 		if (player == Network.player)
 		{
@@ -68,6 +70,35 @@ public class PlayerDatabase : MonoBehaviour
 		{
 			networkView.RPC("ChangeTeam", RPCMode.Server, player, team);
 		}
+		else
+		{
+			SendRoster();
+		}
+	}
+
+	void SendRoster()
+	{
+		foreach (PlayerDataClass data in players)
+		{
+			networkView.RPC("SetPlayer", RPCMode.Others, data.playerName, data.playerTeam, data.networkPlayer);
+		}
+	}
+
+	/// <summary>
+	/// A peer's copy of one player, as the server sends it.
+	/// </summary>
+	[RPC]
+	void SetPlayer(string playerName, int team, int player)
+	{
+		PlayerDataClass data = players.Find(p => p.networkPlayer == player);
+		if (data == null)
+		{
+			data = new PlayerDataClass();
+			data.networkPlayer = player;
+			players.Add(data);
+		}
+		data.playerName = playerName;
+		data.playerTeam = team;
 	}
 
 	public List<PlayerDataClass> GetAll()
@@ -85,7 +116,7 @@ public class PlayerDatabase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The team whose players have more kills in all; 0 when the teams are level.
+	/// The team whose players have more kills in all; -1, no team, when the teams are level.
 	/// </summary>
 	public int GetVinnerTeam()
 	{
@@ -104,7 +135,7 @@ public class PlayerDatabase : MonoBehaviour
 		}
 		if (red == blue)
 		{
-			return 0;
+			return -1;
 		}
 		return red > blue ? 1 : 2;
 	}

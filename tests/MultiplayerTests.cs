@@ -11,6 +11,17 @@ public class MultiplayerTests : GameTest
 		return gm;
 	}
 
+	/// <summary>Joins Bob's room as a client under that name; the server hands on its roster and lets the client in.</summary>
+	GameManager JoinRoom(string name)
+	{
+		MasterServer.RegisterHost("BlockShooter3d", "Bob's room", "shooter 3d");
+		GameManager gm = EnterGame();
+		Run("click \"tabla 1 Global\"", "wait 2.6", "type playerNameTextF " + name, "click \"Bob's room\"");
+		Assert.True(Logged("RPC AddPlayer(" + name + ", 0, 0, 1) sent to Server"));
+		Run("rpc ServerCore SetPlayer Bob 1 0", "rpc ServerCore SetPlayer " + name + " 0 1", "rpc ServerCore AllowedJoin 1");
+		return gm;
+	}
+
 	[Fact]
 	public void CreatingARoomMakesThisPeerTheServerOfAListedRoom()
 	{
@@ -46,8 +57,10 @@ public class MultiplayerTests : GameTest
 		Run("click create");
 		Assert.True(Network.isServer);
 		Assert.Equal("secret", PlayerPrefs.GetString("localRoomPassword"));
-		MasterServer.RequestHostList("secret");
-		Assert.Single(MasterServer.PollHostList());
+
+		Run("level 1", "click \"tabla 1 Local\"", "click \"find room\"", "wait 2.6");
+		Assert.Contains("button \"imeIgraca's room\"", GUI.Drawn);
+		Assert.DoesNotContain("button \"create\"", GUI.Drawn);
 	}
 
 	[Fact]
@@ -60,23 +73,33 @@ public class MultiplayerTests : GameTest
 		Assert.Equal("You need to choose Team!", gm.lblWarningText.Text);
 		Assert.True(gm.pnlTeam.GetComponent<dfPanel>().IsVisible);
 
+		Assert.Equal("Ana", Find<dfLabel>("PlayerLabel(Clone)/lblPlayerName").Text);
+
 		Run("drag \"PlayerLabel(Clone)\" spnlRedTeam");
 		Assert.Equal(1, Constants.TEAM_PLAYER);
 		Assert.Equal(1, Find<PlayerDatabase>("ServerCore").GetAll().Single().playerTeam);
+		Assert.True(Logged("RPC SetPlayer(Ana, 1, 0) sent to Others"));
 		Run("click btnJoinGame");
 		Assert.False(gm.pnlTeam.GetComponent<dfPanel>().IsVisible);
 		Assert.True(gm.hud.GetComponent<dfPanel>().IsVisible);
+		Assert.NotNull(Player.GetComponent<AnimationController>().weaponPosFPS.transform.FindChild("Sword"));
+		Run("click btnShoot");
 	}
 
 	[Fact]
-	public void DropsOnTheBlueOrNeutralPanelGiveThoseTeams()
+	public void AJoiningClientSeesTheRosterAndDropsOnTheBlueOrNeutralPanel()
 	{
-		CreateRoom("Ana");
-		Run("drag \"PlayerLabel(Clone)\" spnlBlueTeam");
+		GameManager gm = JoinRoom("Cleo");
+		Assert.True(gm.pnlTeam.GetComponent<dfPanel>().IsVisible);
+		Assert.Equal("Bob", Find<dfLabel>("spnlRedTeam/PlayerLabel(Clone)/lblPlayerName").Text);
+		Assert.Equal("Cleo", Find<dfLabel>("spnlNeutralTeam/PlayerLabel(Clone)/lblPlayerName").Text);
+
+		Run("drag spnlNeutralTeam/PlayerLabel(Clone) spnlBlueTeam");
 		Assert.Equal(2, Constants.TEAM_PLAYER);
-		Run("drag \"PlayerLabel(Clone)\" spnlNeutralTeam");
+		Assert.True(Logged("RPC ChangeTeam(1, 2) sent to Server"));
+		Run("drag spnlBlueTeam/PlayerLabel(Clone) spnlNeutralTeam");
 		Assert.Equal(0, Constants.TEAM_PLAYER);
-		Assert.Equal(0, Find<PlayerDatabase>("ServerCore").GetAll().Single().playerTeam);
+		Assert.Equal(new[] { 1, 0 }, Find<PlayerDatabase>("ServerCore").GetAll().Select(p => p.playerTeam));
 	}
 
 	[Fact]
@@ -89,14 +112,14 @@ public class MultiplayerTests : GameTest
 		Assert.True(Logged("RPC AllowedJoin(1) sent to Others"));
 		var players = database.GetAll();
 		Assert.Equal(2, players.Count);
-		Assert.Equal(0, database.GetVinnerTeam());
+		Assert.Equal(-1, database.GetVinnerTeam());
 		database.ChangeTeam(0, 1);
 		players[1].playerKills = 3;
 		Assert.Equal(2, database.GetVinnerTeam());
 		players[0].playerKills = 4;
 		Assert.Equal(1, database.GetVinnerTeam());
 		database.ResetAllKills();
-		Assert.Equal(0, database.GetVinnerTeam());
+		Assert.Equal(-1, database.GetVinnerTeam());
 	}
 
 	[Fact]
@@ -125,7 +148,7 @@ public class MultiplayerTests : GameTest
 	[Fact]
 	public void AClientFollowsTheServersEndAndRestartAndLeaves()
 	{
-		GameManager gm = EnterGame();
+		GameManager gm = JoinRoom("Cleo");
 		GunDefinition.FindByName("AK47").BulletsNow = 0;
 		Run("rpc GameManager RestartDMGameOverNetwork");
 		Assert.False(gm.pnlDeathMatch.GetComponent<dfPanel>().IsVisible);
@@ -139,8 +162,13 @@ public class MultiplayerTests : GameTest
 		Run("rpc GameManager StopGameOverNetwork");
 		Assert.True(gm.pnlDeathMatch.GetComponent<dfPanel>().IsVisible);
 		Assert.False(gm.bntRestartDMGame.IsVisible);
-		Run("click btnBack", "wait 0.1");
+		Assert.Single(gm.spnlScoreRed.Controls);
+		Assert.Single(gm.spnlScoreBlue.Controls);
+		Assert.Equal(0, Find<Shop>("Shop").Coins);
+		Run("click btnBack", "wait 130");
 		Assert.Equal(0, Application.loadedLevel);
+		Assert.NotSame(gm, EnterGame());
+		Assert.Single(Object.FindObjectsOfType(typeof(GameManager)));
 	}
 
 	[Fact]

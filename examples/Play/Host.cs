@@ -43,6 +43,7 @@ public class Host
 			case "level":
 				Application.LoadLevel(int.Parse(args[0]));
 				Engine.Step();
+				Engine.Step();
 				break;
 			case "click":
 				Click(args[0]);
