@@ -40,10 +40,12 @@ public abstract class GameTest : IDisposable
 		host = new Host(log);
 	}
 
+	/// <summary>An exception the game logged fails the test it happened in.</summary>
 	public void Dispose()
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", null);
 		File.Delete(prefsFile);
+		Assert.DoesNotMatch(@"(?m)^\w+Exception: ", log.ToString());
 	}
 
 	/// <summary>Quits and starts the game again with the same saved settings.</summary>

@@ -143,10 +143,11 @@ public class InGameTests : GameTest
 		return port;
 	}
 
+	/// <summary>Runs until the game's web request is answered and the game has read the answer.</summary>
 	void WaitForAnswer()
 	{
 		DateTime until = DateTime.Now.AddSeconds(10);
-		while (!Logged("Nisam uspeo") && !server.ToString().Contains("received") && DateTime.Now < until)
+		while (Engine.WaitingOnWeb() && DateTime.Now < until)
 			Run("wait 0.1");
 		Run("wait 0.1");
 	}
@@ -176,11 +177,16 @@ public class InGameTests : GameTest
 	public void NoScoreIsSentBeforeAMinuteOrLoginAndAMissingServiceIsLogged()
 	{
 		Environment.SetEnvironmentVariable("WWW_HOSTS", "scores.example=127.0.0.1:" + FreePort());
-		GameManager gm = EnterGame();
-		Run("wait 86");
-		gm.SendScoreNow();
 		PlayerPrefs.SetInt("LoggedIn", 1);
+		GameManager gm = EnterGame();
+		Run("wait 60");
+		gm.SendScoreNow();
 		Assert.False(Engine.WaitingOnWeb());
+		Run("wait 26");
+		PlayerPrefs.SetInt("LoggedIn", 0);
+		gm.SendScoreNow();
+		Assert.False(Engine.WaitingOnWeb());
+		PlayerPrefs.SetInt("LoggedIn", 1);
 		gm.SendScoreNow();
 		WaitForAnswer();
 		Assert.True(Logged("Nisam uspeo da posaljem skor"));

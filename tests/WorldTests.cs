@@ -70,7 +70,7 @@ public class WorldTests : GameTest
 		PlayerHealth health = Player.GetComponent<PlayerHealth>();
 		Assert.Equal(90, health.Health);
 		Assert.Equal(90f, Find<dfProgressBar>("Health").Value);
-		Assert.True(gm.pnlHitted.IsVisible);
+		Assert.True(gm.pnlHitted.Opacity > 0.5f);
 
 		health.Health = 10;
 		Run("wait 1");
