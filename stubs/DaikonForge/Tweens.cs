@@ -27,7 +27,7 @@ public class dfTweenFloat : dfTweenPlayableBase
 
 	public override void Play()
 	{
-		if (SyncStartValueWhenRun && Target != null)
+		if (SyncStartValueWhenRun)
 			StartValue = Read();
 		playing = true;
 		elapsed = 0;
