@@ -769,9 +769,13 @@ public class GameManager : MonoBehaviour
 
     public void SetupMultiplayerGame()
     { 
-        // Spawn player      
-	    shooter = (GameObject)Resources.Load("SinglePlayer/PlayerMaze", typeof(GameObject));
-        shooter = (GameObject)GameObject.Instantiate(shooter, this.GetSpawnPosition(), Quaternion.identity);
+        // Spawn player once; a later call, on creating, joining or entering a team game, sets up
+        // the player already there.
+        if (shooter == null)
+        {
+            shooter = (GameObject)Resources.Load("SinglePlayer/PlayerMaze", typeof(GameObject));
+            shooter = (GameObject)GameObject.Instantiate(shooter, this.GetSpawnPosition(), Quaternion.identity);
+        }
         // Layer 2 is the layer that Shoot's raycast mask excludes, so the player cannot hit
         // itself.
         shooter.layer = 2;
@@ -1139,7 +1143,7 @@ public class GameManager : MonoBehaviour
         int indexRed = 0;
 
         //Clear red panel.
-        while (this.spnlRedTeam.Controls.Count > 0)
+        while (this.spnlRedTeam.Controls.Count > indexRed)
         {
             playerInTeam.Width = this.spnlRedTeam.Width - 19;
             if (this.spnlRedTeam.Controls[indexRed].GetComponent<Drag_PlayerLabel>().canDestroy)
@@ -1157,7 +1161,7 @@ public class GameManager : MonoBehaviour
         int indexNeutral = 0;
 
         //Clear neutral panel.
-        while (this.spnlNeutralTeam.Controls.Count > 0)
+        while (this.spnlNeutralTeam.Controls.Count > indexNeutral)
         {
             playerInTeam.Width = this.spnlNeutralTeam.Width - 19;
             if (this.spnlNeutralTeam.Controls[indexNeutral].GetComponent<Drag_PlayerLabel>().canDestroy)
@@ -1175,7 +1179,7 @@ public class GameManager : MonoBehaviour
         int indexBlue = 0;
 
         //Clear blue panel.
-        while (this.spnlBlueTeam.Controls.Count > 0)
+        while (this.spnlBlueTeam.Controls.Count > indexBlue)
         {
             playerInTeam.Width = this.spnlBlueTeam.Width - 19;
             if (this.spnlBlueTeam.Controls[indexBlue].GetComponent<Drag_PlayerLabel>().canDestroy)
@@ -1226,8 +1230,11 @@ public class GameManager : MonoBehaviour
 
     public void AddPlayerToRedTeam()
     {
-        this.player.transform.parent = this.spnlRedTeam.transform;
-        this.player.Width = this.spnlRedTeam.Width - 15;
+        if (this.player != null)
+        {
+            this.player.transform.parent = this.spnlRedTeam.transform;
+            this.player.Width = this.spnlRedTeam.Width - 15;
+        }
         Constants.TEAM_PLAYER = 1; //red
         // The network player's ID is its string form parsed as an integer. This is passed to the
         // database along with the new team number: 1 red, 2 blue, 0 none.
@@ -1236,16 +1243,22 @@ public class GameManager : MonoBehaviour
 
     public void AddPlayerToBlueTeam()
     {
-        this.player.transform.parent = this.spnlBlueTeam.transform;
-        this.player.Width = this.spnlBlueTeam.Width - 15;
+        if (this.player != null)
+        {
+            this.player.transform.parent = this.spnlBlueTeam.transform;
+            this.player.Width = this.spnlBlueTeam.Width - 15;
+        }
         Constants.TEAM_PLAYER = 2; //blue
         ChangeTeam(int.Parse(Network.player.ToString()), 2);
     }
 
     public void AddPlayerToNeutralTeam()
     {
-        this.player.transform.parent = this.spnlNeutralTeam.transform;
-        this.player.Width = this.spnlNeutralTeam.Width - 15;
+        if (this.player != null)
+        {
+            this.player.transform.parent = this.spnlNeutralTeam.transform;
+            this.player.Width = this.spnlNeutralTeam.Width - 15;
+        }
         Constants.TEAM_PLAYER = 0; //none
         ChangeTeam(int.Parse(Network.player.ToString()), 0);
     }
@@ -1453,7 +1466,7 @@ public class GameManager : MonoBehaviour
 
     private void ClearDeathMatch()
     {       
-        if (this.player.Parent == this.spnlDeathMatch)
+        if (this.player != null && this.player.Parent == this.spnlDeathMatch)
         {
             this.spnlDeathMatch.RemoveControl(this.player);
             Destroy(this.player.gameObject);

@@ -82,6 +82,7 @@ public class MultiplayerTests : GameTest
 		Run("click btnJoinGame");
 		Assert.False(gm.pnlTeam.GetComponent<dfPanel>().IsVisible);
 		Assert.True(gm.hud.GetComponent<dfPanel>().IsVisible);
+		Assert.Single(GameObject.FindGameObjectsWithTag("Player"));
 		Assert.NotNull(Player.GetComponent<AnimationController>().weaponPosFPS.transform.FindChild("Sword"));
 		Run("click btnShoot");
 	}
@@ -93,6 +94,9 @@ public class MultiplayerTests : GameTest
 		Assert.True(gm.pnlTeam.GetComponent<dfPanel>().IsVisible);
 		Assert.Equal("Bob", Find<dfLabel>("spnlRedTeam/PlayerLabel(Clone)/lblPlayerName").Text);
 		Assert.Equal("Cleo", Find<dfLabel>("spnlNeutralTeam/PlayerLabel(Clone)/lblPlayerName").Text);
+		Run("drag spnlNeutralTeam/PlayerLabel(Clone) btnJoinGame");
+		gm.SetTeamMembers();
+		Assert.Single(gm.spnlRedTeam.Controls);
 
 		Run("drag spnlNeutralTeam/PlayerLabel(Clone) spnlBlueTeam");
 		Assert.Equal(2, Constants.TEAM_PLAYER);
