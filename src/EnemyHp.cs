@@ -137,6 +137,8 @@ public class EnemyHp : MonoBehaviour {
 		}
 		Health = 100;
 		animation["Death"].speed = 1;		
+		// A lava coroutine stopped by the last despawn leaves the flag set; the new spawn starts clear.
+		startedLavaCorutine = false;
 	}
 
 	public void DeActivateProgresBar(){
@@ -173,9 +175,10 @@ public class EnemyHp : MonoBehaviour {
 	}
 
 	IEnumerator Despawn(){
-		// Despawns 250 seconds after spawning, whatever the monster's state.
+		// Despawns 250 seconds after spawning, whatever the monster's state, reset as a dead one is.
 		yield return new WaitForSeconds(250);
 		DeActivateProgresBar();
+		enemyAI.ResetMe();
 		PoolManager.Pools["Monsters"].Despawn(gameObject);
 		StopCoroutine("Despawn");
 	}

@@ -971,7 +971,7 @@ public class GameManager : MonoBehaviour
         shooter.GetComponent<PlayerHealth>().Health = 100;
         
         playerMotor.canControl = true;
-        shooter.GetComponent<CharacterController>().enabled = true;        
+        shooter.GetComponent<BoxCollider>().enabled = true;
         shooter.GetComponent<PlayerHealth>().Health = 100;
         //get camera.
         GameObject go = Helpers.GetMainCameraGO();

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -61,6 +62,35 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
+	public void AReusedMonsterStartsAfreshAfterDyingInLavaOrTimingOut()
+	{
+		EnterGame();
+		EnemyGenerator generator = Find<EnemyGenerator>("EnemyGenerator");
+		generator.spider = true;
+		generator.SpawnMonster();
+		EnemyHp[] monsters = GameObject.FindGameObjectsWithTag("Enemy").Select(m => m.GetComponent<EnemyHp>()).ToArray();
+		InLava(monsters[0]);
+		monsters[1].GetDamaged(10);
+		Assert.Equal(95, monsters[0].health);
+		monsters[0].GetDamaged(100);
+		Run("wait 250");
+		Assert.Equal(0, ActiveMonsters());
+
+		generator.SpawnMonster();
+		Assert.Equal(5f, monsters[1].GetComponent<EnemyAI>().moveSpeed);
+		InLava(monsters[0]);
+		Assert.Equal(95, monsters[0].health);
+	}
+
+	void InLava(EnemyHp monster)
+	{
+		EnemyAI ai = monster.GetComponent<EnemyAI>();
+		ai.spot1 = ai.spot2 = ai.goTo = new GameObject("spot").transform;
+		monster.transform.position = ai.goTo.position = new Vector3(30, 1, 0);
+		Run("wait 0.1");
+	}
+
+	[Fact]
 	public void MonsterHitsWearThePlayerDownUntilHeDiesAndComesBack()
 	{
 		GameManager gm = EnterGame();
@@ -81,6 +111,7 @@ public class WorldTests : GameTest
 
 		Run("wait 3");
 		Assert.False(gm.iAmDead);
+		Assert.True(Player.GetComponent<BoxCollider>().enabled);
 		Assert.Equal(100, health.Health);
 		Assert.Equal(new Vector3(0, 1, 0), Player.transform.position);
 		Assert.Equal(10, GunDefinition.FindByName("Sword").Damage);
