@@ -12,8 +12,7 @@ public static class Helpers
 	
 	static public float RandomNumber(float min, float max)
 	{
-		System.Random random = new System.Random();
-		return random.Next((int)min, (int)max);
+		return UnityEngine.Random.Range(min, max);
 	}
 	
 	static private GameObject shooter;
@@ -25,6 +24,10 @@ public static class Helpers
 
 	public static void SetBomb(String name, int i)
 	{
+		if (i==0)
+		{
+			i=-1;
+		}
 		switch (name)
 		{
 			case "Flashbang":
@@ -155,7 +158,7 @@ public static class Helpers
 		string dtlp = PlayerPrefs.GetString("lastPlayedDateTime");
 		if( dtlp != string.Empty ){
 			// we have stored string to check against, so convert it to DateTime obj
-			if(System.Convert.ToDateTime(dtlp).Day != now.Day){
+			if(System.Convert.ToDateTime(dtlp).Date != now.Date){
 				money = Constants.DAILY_PLAYER_PRIZE;
 			}
 		}

@@ -208,6 +208,8 @@ public class InGameTests : GameTest
 		Assert.Equal(0, Helpers.GetFragGrenade());
 		Assert.Equal(5, Helpers.GetSmokeGrenade());
 		Assert.Equal(4, Helpers.GetFlashbang());
+		Helpers.SetBomb("Flashbang", 0);
+		Assert.Equal(0, Helpers.GetFlashbang());
 	}
 }
 
