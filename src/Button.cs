@@ -8,7 +8,8 @@ public class Button : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		cAudio = FindObjectOfType(typeof(CameraAudio)) as CameraAudio;
+		// The local player's camera audio; a copy this client doesn't own has no effect source.
+		cAudio = Helpers.GetMainCameraGO().GetComponent<CameraAudio>();
 	}
 	
 	void OnTriggerEnter(Collider other)

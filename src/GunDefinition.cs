@@ -466,11 +466,13 @@ public class GunDefinition {
 	/// <summary>
 	/// Applies the stats of one level to the named weapon. GunLevel is written only by levels 1 and
 	/// 2, except for Grenade_Launcher level 0, so a level-0 call leaves the current GunLevel in
-	/// place. A name missing from AllGuns makes gun null, and any matching case then throws. A
-	/// level outside 0 to 2 still resets ammo to one clip where a trailing block exists.
+	/// place. A name missing from AllGuns has nothing to upgrade and changes nothing. A level
+	/// outside 0 to 2 still resets ammo to one clip where a trailing block exists.
 	/// </summary>
 	internal static void UpgradeByName(string name, int gunLevel) {
 		GunDefinition gun = FindByName(name);
+		if(gun == null)
+			return;
 		switch(name) {
 		case "Sword":
 			switch(gunLevel) {

@@ -26,6 +26,7 @@ public class WeaponAudio : MonoBehaviour
         {
             camAudio = Helpers.GetMainCameraGO().GetComponent<CameraAudio>();
             audio.volume = camAudio.SoundEffects;
+            canIshoot = true;
         }
     }
 
@@ -109,7 +110,10 @@ public class WeaponAudio : MonoBehaviour
             if ( aua == null )
             {
                 aua = Resources.Load("Audio/muzika/" + clipPlay) as AudioClip;
-                clips.Add(aua);
+                if (aua != null)
+                {
+                    clips.Add(aua);
+                }
             }
             audio.clip = aua;
         }
@@ -125,7 +129,7 @@ public class WeaponAudio : MonoBehaviour
 
     public void StartShooting()
     {
-        // Picks up the camera audio if Awake found none. This is the only place canIshoot is set.
+        // Picks up the camera audio if Awake found none; canIshoot is set wherever it is found.
         if (camAudio == null && Helpers.GetMainCameraGO() != null)
         {
             camAudio = Helpers.GetMainCameraGO().GetComponent<CameraAudio>();
