@@ -598,7 +598,7 @@ public class AnimationController : MonoBehaviour {
 				}
 				else
 				{
-					anim.CrossFade(animName[14]);
+					anim.CrossFade(animName[26]);
 				}
 				break;
 			case 8: // shotgun 2

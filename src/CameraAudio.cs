@@ -94,6 +94,10 @@ public class CameraAudio : MonoBehaviour
 				{
 					audioSourceWalking.volume = 0.15F;
 				}
+				else
+				{
+					audioSourceWalking.volume = this.soundEffects;
+				}
 			}
            
             if (receiveHitSource != null)

@@ -627,9 +627,9 @@ public class GameManager : MonoBehaviour
         {
             yield return new WaitForSeconds(10);
 
-            // Which of the three cases can occur depends on whether Helpers.RandomNumber includes
-            // its upper bound. The default case falls back to the first sound.
-            int soundNumber = Helpers.RandomNumber(0, 2);
+            // Helpers.RandomNumber excludes its upper bound, so each of the three cases can occur.
+            // The default case falls back to the first sound.
+            int soundNumber = Helpers.RandomNumber(0, 3);
             string thunderSound = string.Empty;
 
             switch(soundNumber)
@@ -1362,10 +1362,11 @@ public class GameManager : MonoBehaviour
 
         var sortedScores = (from onePlayer in players orderby onePlayer.playerKills descending select onePlayer);
 
-        // Rewards are handed out only when the panel is rebuilt after the match has ended. Each
-        // later rebuild while isGameFinished is still true can pay the reward again.
+        // Rewards are settled once, on the first rebuild of the panel after the match has ended;
+        // that clears isGameFinished, so a later rebuild before the restart pays nothing.
         if (this.isGameFinished)
         {
+            this.isGameFinished = false;
             if (Constants.DEATHMACH)
             {
                 // ElementAt(0) throws when the player list is empty. The winner is rewarded only
@@ -1660,9 +1661,9 @@ public class GameManager : MonoBehaviour
                 if (!this.accuracyOn)
                 {
                     this.accuracyOn = true;
-                    this.accDirection = false;
                     StartCoroutine("ChangeAccuracy");
                 }
+                this.accDirection = false;
 
                 //decrease bullets.
                 if (gunSelected.Type != 10)

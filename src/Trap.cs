@@ -7,6 +7,7 @@ public class Trap : MonoBehaviour
 	{
 		if (other.tag == "Player")
 		{
+			animation["Take 001"].speed = 1;
 			animation.Play("Take 001");
 			StartCoroutine ("HideBlock");
 		}
