@@ -326,38 +326,38 @@ public class AnimationController : MonoBehaviour {
 				}
 			}
 			
-			// Finds the first inactive pooled grenade. If all 10 are in flight, test ends at -1
+			// Finds the first inactive pooled grenade. If all 10 are in flight, index ends at -1
 			// and no grenade is fired, though the shot is still counted below.
-			int test = -1;
+			int index = -1;
 			bool ok = false;
 			
 			do
 			{
-				test++;
+				index++;
 				
-				if(!rocket[test].activeInHierarchy)
+				if(!rocket[index].activeInHierarchy)
 				{
 					ok = true;
 				}
 				
-				if(test == 9 && !ok)
+				if(index == 9 && !ok)
 				{
 					ok = true;
-					test = -1;
+					index = -1;
 				}
 				
 			}while(!ok);
 			
-			if(test >= 0)
+			if(index >= 0)
 			{
-				rocket[test].transform.position = roketTransform.position;
-				rocket[test].transform.rotation = roketTransform.rotation;
-				rocket[test].SetActive(true);
+				rocket[index].transform.position = roketTransform.position;
+				rocket[index].transform.rotation = roketTransform.rotation;
+				rocket[index].SetActive(true);
 
 				// Velocity is reset because pooled grenades keep their velocity from the last
 				// flight.
-				rocket[test].rigidbody.velocity = Vector3.zero;
-				rocket[test].rigidbody.AddForce(roketTransform.forward * 1000);
+				rocket[index].rigidbody.velocity = Vector3.zero;
+				rocket[index].rigidbody.AddForce(roketTransform.forward * 1000);
 			}
 
 			gManager.AutomaticShootFromAnimController();

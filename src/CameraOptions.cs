@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CameraOptions : MonoBehaviour
 {
-	private dfSlider _progressBar;
+	private dfSlider _slider;
 	
 	public CameraControl[] controles;
 	private float sensitivity;
@@ -51,24 +51,24 @@ public class CameraOptions : MonoBehaviour
 	
 	public void TestTest()
 	{
-		this.Sensitivity = this._progressBar.Value;
+		this.Sensitivity = this._slider.Value;
 	}
 	
 	public void Start()
 	{
-		this._progressBar = this.GetComponent<dfSlider>();
-		this._progressBar.Value = this.Sensitivity;
+		this._slider = this.GetComponent<dfSlider>();
+		this._slider.Value = this.Sensitivity;
 	}
 	
 	public void OnMouseMove(dfControl control, dfMouseEventArgs dragEvent)
 	{
-		this.Sensitivity = this._progressBar.Value;
+		this.Sensitivity = this._slider.Value;
 	}
 	
 	public void SensitivityReset()
 	{
-		this._progressBar.Value = 0.7f;
-		this.Sensitivity = this._progressBar.Value;
+		this._slider.Value = 0.7f;
+		this.Sensitivity = this._slider.Value;
 	}
 	
 	public void ShowSniperSensitivity()

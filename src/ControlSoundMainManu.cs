@@ -4,7 +4,7 @@ public class ControlSoundMainManu : MonoBehaviour
 {
 	public CameraAudioMainMenu cameraAudio;
 	
-	private dfSlider _progressBar;
+	private dfSlider _slider;
 	
 	/// <summary>
 	/// Chooses which setting this slider drives: background music if true, sound effects otherwise.
@@ -13,15 +13,15 @@ public class ControlSoundMainManu : MonoBehaviour
 	
 	public void Start()
 	{
-		this._progressBar = this.GetComponent<dfSlider>();
+		this._slider = this.GetComponent<dfSlider>();
 		
 		if(background)
 		{
-			this._progressBar.Value = cameraAudio.MusicInBackground;
+			this._slider.Value = cameraAudio.MusicInBackground;
 		}
 		else
 		{
-			this._progressBar.Value = cameraAudio.SoundEffects;
+			this._slider.Value = cameraAudio.SoundEffects;
 		}
 	}
 	
@@ -33,11 +33,11 @@ public class ControlSoundMainManu : MonoBehaviour
 	{
 		if(background)
 		{
-			cameraAudio.MusicInBackground = this._progressBar.Value;
+			cameraAudio.MusicInBackground = this._slider.Value;
 		}
 		else
 		{
-			cameraAudio.SoundEffects = this._progressBar.Value;
+			cameraAudio.SoundEffects = this._slider.Value;
 		}
 	}
 	
@@ -45,11 +45,11 @@ public class ControlSoundMainManu : MonoBehaviour
 	{
 		if(background)
 		{
-			cameraAudio.MusicInBackground = this._progressBar.Value;
+			cameraAudio.MusicInBackground = this._slider.Value;
 		}
 		else
 		{
-			cameraAudio.SoundEffects = this._progressBar.Value;
+			cameraAudio.SoundEffects = this._slider.Value;
 		}
 	}
 }

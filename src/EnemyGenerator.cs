@@ -23,27 +23,27 @@ public class EnemyGenerator : MonoBehaviour {
 			else{
 				spawningSpot = new Vector3(transform.position.x-1, transform.position.y, transform.position.z-1);
 			}
-			GameObject монстъра;
+			GameObject monster;
 			// darkMan wins over spider when both are set.
 			if(darkMan){
-				монстъра = PoolManager.Pools["Monsters"].Spawn(gManager.monsters[4], spawningSpot, Quaternion.identity);
+				monster = PoolManager.Pools["Monsters"].Spawn(gManager.monsters[4], spawningSpot, Quaternion.identity);
 			}
 			else{
 				if(spider && !darkMan){
-					монстъра = PoolManager.Pools["Monsters"].Spawn(gManager.monsters[1], spawningSpot, Quaternion.identity);
+					monster = PoolManager.Pools["Monsters"].Spawn(gManager.monsters[1], spawningSpot, Quaternion.identity);
 				}
 				else{
-					монстъра = PoolManager.Pools["Monsters"].Spawn(gManager.monsters[Helpers.RandomNumber(0, 3)], spawningSpot, Quaternion.identity);
+					monster = PoolManager.Pools["Monsters"].Spawn(gManager.monsters[Helpers.RandomNumber(0, 3)], spawningSpot, Quaternion.identity);
 				}
 			}
-			монстъра.GetComponent<EnemyHp>().TurnOnRenderer();
-			монстъра.GetComponent<EnemyHp>().SetProgressBar();
-			монстъра.GetComponent<EnemyHp>().StartCoroutine("Despawn");
+			monster.GetComponent<EnemyHp>().TurnOnRenderer();
+			monster.GetComponent<EnemyHp>().SetProgressBar();
+			monster.GetComponent<EnemyHp>().StartCoroutine("Despawn");
 			// Needs at least two child transforms on the generator, used as the monster's patrol
 			// spots.
-			монстъра.GetComponent<EnemyAI>().spot1 = transform.GetChild(0);
-			монстъра.GetComponent<EnemyAI>().spot2 = transform.GetChild(1);
-			монстъра.GetComponent<EnemyAI>().goTo = transform.GetChild(0);
+			monster.GetComponent<EnemyAI>().spot1 = transform.GetChild(0);
+			monster.GetComponent<EnemyAI>().spot2 = transform.GetChild(1);
+			monster.GetComponent<EnemyAI>().goTo = transform.GetChild(0);
 			if(i == 0){
 				spawnedOne = true;
 			}

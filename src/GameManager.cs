@@ -40,7 +40,7 @@ public class GameManager : MonoBehaviour
     public GameObject pnlOptions;    
 	public dfPanel pnlMenuOptions;
     public dfSlider backgroundSlider;
-    private dfLabel player;
+    private dfLabel playerLabel;
     public dfTweenPlayableBase flash;
     public dfTweenPlayableBase iDied;
     public dfTweenPlayableBase iReincarnate;
@@ -1223,17 +1223,17 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public void ChangeTeam(int player, int stop)
+    public void ChangeTeam(int player, int team)
     {
-        this.pDatabase.ChangeTeam(player, stop);
+        this.pDatabase.ChangeTeam(player, team);
     }
 
     public void AddPlayerToRedTeam()
     {
-        if (this.player != null)
+        if (this.playerLabel != null)
         {
-            this.player.transform.parent = this.spnlRedTeam.transform;
-            this.player.Width = this.spnlRedTeam.Width - 15;
+            this.playerLabel.transform.parent = this.spnlRedTeam.transform;
+            this.playerLabel.Width = this.spnlRedTeam.Width - 15;
         }
         Constants.TEAM_PLAYER = 1; //red
         // The network player's ID is its string form parsed as an integer. This is passed to the
@@ -1243,10 +1243,10 @@ public class GameManager : MonoBehaviour
 
     public void AddPlayerToBlueTeam()
     {
-        if (this.player != null)
+        if (this.playerLabel != null)
         {
-            this.player.transform.parent = this.spnlBlueTeam.transform;
-            this.player.Width = this.spnlBlueTeam.Width - 15;
+            this.playerLabel.transform.parent = this.spnlBlueTeam.transform;
+            this.playerLabel.Width = this.spnlBlueTeam.Width - 15;
         }
         Constants.TEAM_PLAYER = 2; //blue
         ChangeTeam(int.Parse(Network.player.ToString()), 2);
@@ -1254,10 +1254,10 @@ public class GameManager : MonoBehaviour
 
     public void AddPlayerToNeutralTeam()
     {
-        if (this.player != null)
+        if (this.playerLabel != null)
         {
-            this.player.transform.parent = this.spnlNeutralTeam.transform;
-            this.player.Width = this.spnlNeutralTeam.Width - 15;
+            this.playerLabel.transform.parent = this.spnlNeutralTeam.transform;
+            this.playerLabel.Width = this.spnlNeutralTeam.Width - 15;
         }
         Constants.TEAM_PLAYER = 0; //none
         ChangeTeam(int.Parse(Network.player.ToString()), 0);
@@ -1266,20 +1266,20 @@ public class GameManager : MonoBehaviour
     //izbriti dfLabel kada se izadje iz igre.
     private void ClearTeamPanel()
     {
-        if (this.player.Parent == this.spnlNeutralTeam)
+        if (this.playerLabel.Parent == this.spnlNeutralTeam)
         {
-            this.spnlNeutralTeam.RemoveControl(this.player);
-            Destroy(this.player.gameObject);
+            this.spnlNeutralTeam.RemoveControl(this.playerLabel);
+            Destroy(this.playerLabel.gameObject);
         }
-        if (this.player.Parent == this.spnlBlueTeam)
+        if (this.playerLabel.Parent == this.spnlBlueTeam)
         {
-            this.spnlBlueTeam.RemoveControl(this.player);
-            Destroy(this.player.gameObject);
+            this.spnlBlueTeam.RemoveControl(this.playerLabel);
+            Destroy(this.playerLabel.gameObject);
         }
-        if (this.player.Parent == this.spnlRedTeam)
+        if (this.playerLabel.Parent == this.spnlRedTeam)
         {
-            this.spnlRedTeam.RemoveControl(this.player);
-            Destroy(this.player.gameObject);
+            this.spnlRedTeam.RemoveControl(this.playerLabel);
+            Destroy(this.playerLabel.gameObject);
         }
     }
 
@@ -1459,18 +1459,18 @@ public class GameManager : MonoBehaviour
     public void AddPlayerToDeathMatch()
     {  
 		ClearDeathMatch();
-        this.player = (dfLabel)this.spnlDeathMatch.AddPrefab(lblPNameDM);
-        this.player.Text = playerName; 
-        this.player.Width = this.spnlDeathMatch.Width - 15;
-        this.player.IsVisible = true;
+        this.playerLabel = (dfLabel)this.spnlDeathMatch.AddPrefab(lblPNameDM);
+        this.playerLabel.Text = playerName; 
+        this.playerLabel.Width = this.spnlDeathMatch.Width - 15;
+        this.playerLabel.IsVisible = true;
     }
 
     private void ClearDeathMatch()
     {       
-        if (this.player != null && this.player.Parent == this.spnlDeathMatch)
+        if (this.playerLabel != null && this.playerLabel.Parent == this.spnlDeathMatch)
         {
-            this.spnlDeathMatch.RemoveControl(this.player);
-            Destroy(this.player.gameObject);
+            this.spnlDeathMatch.RemoveControl(this.playerLabel);
+            Destroy(this.playerLabel.gameObject);
         }
     }
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class ScrollerGuns : MonoBehaviour {
 
 	public Coverflow cover;
-	private GameManager sniperShoot;
+	private GameManager gManager;
 	List<GunDefinition> glist;
 	public dfLabel labelGunName;
 	dfPanel scrollerPanel;
@@ -13,7 +13,7 @@ public class ScrollerGuns : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		sniperShoot = FindObjectOfType(typeof(GameManager)) as GameManager;
+		gManager = FindObjectOfType(typeof(GameManager)) as GameManager;
 		scrollerPanel = transform.GetComponent<dfPanel>();
 		glist = GunDefinition.AllActivateGuns();
 		for (int i = 0; i < glist.Count; i++)
@@ -25,9 +25,9 @@ public class ScrollerGuns : MonoBehaviour {
 		}
 		if (glist.Count == 1)
 		{
-			GunDefinition glist2 = glist[0];
-			sniperShoot.GunDefinition = glist2;
-			labelGunName.Text = glist2.BulletsNow + "/" + glist2.BulletsMax;
+			GunDefinition gun = glist[0];
+			gManager.GunDefinition = gun;
+			labelGunName.Text = gun.BulletsNow + "/" + gun.BulletsMax;
 		}
 		WeaponSelected(null,cover.SelectedIndex);
 	}
@@ -96,10 +96,10 @@ public class ScrollerGuns : MonoBehaviour {
 	{
 		// Weapon index in the coverflow matches the index of the weapons
 		// member variable. Use that to switch the current weapon.
-		GunDefinition glist2 = glist[weaponIndex];
+		GunDefinition gun = glist[weaponIndex];
 
-		sniperShoot.GunDefinition = glist2;
+		gManager.GunDefinition = gun;
 		cover.SelectedIndex = weaponIndex;
-		labelGunName.Text = glist2.BulletsNow + "/" + glist2.BulletsMax;
+		labelGunName.Text = gun.BulletsNow + "/" + gun.BulletsMax;
 	}
 }

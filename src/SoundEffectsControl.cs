@@ -3,7 +3,7 @@ using UnityEngine;
 public class SoundEffectsControl : MonoBehaviour
 {
     private GameManager gManager;
-    private dfSlider _progressBar;
+    private dfSlider _slider;
 
 
     public void Start()
@@ -11,20 +11,20 @@ public class SoundEffectsControl : MonoBehaviour
         gManager = FindObjectOfType(typeof(GameManager)) as GameManager;
         if (gManager != null)
         {
-            _progressBar = GetComponent<dfSlider>();
+            _slider = GetComponent<dfSlider>();
             // The slider starts at the current effect volume.
-            _progressBar.Value = gManager.CameraAudio.SoundEffects;
+            _slider.Value = gManager.CameraAudio.SoundEffects;
         }
     }
     public void OnValueChanged(dfControl control, float value)
     {
-        gManager.CameraAudio.SoundEffects = _progressBar.Value;
+        gManager.CameraAudio.SoundEffects = _slider.Value;
     }
 
     public void ResetValue()
     {
         // Reset sets both the slider and the effect volume to 0.5.
-        _progressBar.Value = 0.5f;
-        gManager.CameraAudio.SoundEffects = _progressBar.Value;
+        _slider.Value = 0.5f;
+        gManager.CameraAudio.SoundEffects = _slider.Value;
     }
 }

@@ -106,16 +106,16 @@ public class WeaponAudio : MonoBehaviour
     {
         if (camAudio != null && camAudio.SoundEffects != 0)
         {
-            AudioClip aua = clips.Find(ac => ac.name == clipPlay);
-            if ( aua == null )
+            AudioClip clip = clips.Find(ac => ac.name == clipPlay);
+            if ( clip == null )
             {
-                aua = Resources.Load("Audio/muzika/" + clipPlay) as AudioClip;
-                if (aua != null)
+                clip = Resources.Load("Audio/muzika/" + clipPlay) as AudioClip;
+                if (clip != null)
                 {
-                    clips.Add(aua);
+                    clips.Add(clip);
                 }
             }
-            audio.clip = aua;
+            audio.clip = clip;
         }
     }
 
