@@ -187,9 +187,7 @@ public class CameraAudio : MonoBehaviour
 		 string clip = string.Empty;
 
 		
-		int oi = 0;
-		oi = Helpers.RandomNumber(1, 10);
-		 switch (oi)
+		 switch (Helpers.RandomNumber(1, 10))
 		 {
 			case 1:
 				if(gManager.Day)
@@ -443,9 +441,8 @@ public class CameraAudio : MonoBehaviour
 		if(this.SoundEffects != 0)
 		{
 	        string clipPlay;
-			// The int overload of Random.Range excludes the upper bound, so num is 0, 1 or 2.
-			int num = Random.Range(0,3);
-			switch(num)
+			// The int overload of Random.Range excludes the upper bound, so the pick is 0, 1 or 2.
+			switch(Random.Range(0,3))
 			{
 			case 0: 
 				clipPlay = "Bol 2";

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 public class EnemyHp : MonoBehaviour {
 
 	public int health = 100;
@@ -211,8 +210,6 @@ public class EnemyHp : MonoBehaviour {
 			GetDamaged(5);
 		}
 	}
-
-	static Dictionary<string,int> pw = new Dictionary<string,int>();
 
 	void OnTriggerEnter(Collider other){
 		if(other.tag == "WallLeft"){

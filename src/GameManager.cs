@@ -813,7 +813,7 @@ public class GameManager : MonoBehaviour
 
     public void SetupDMGame()
     {
-        this.shooter = (GameObject)(Resources.Load("Multiplayer/Player", typeof(GameObject)));
+        this.shooter = (GameObject)Resources.Load("Multiplayer/Player", typeof(GameObject));
         // The deathmatch player is created with Network.Instantiate in group 1, so it also appears
         // on the other peers.
         this.shooter = (GameObject)Network.Instantiate(this.shooter, this.GetSpawnPosition(), Quaternion.identity, 1);
@@ -932,9 +932,6 @@ public class GameManager : MonoBehaviour
 
         //deactivate collider.
         shooter.GetComponent<BoxCollider>().enabled = false;
-
-        //get camera.
-        GameObject go = Helpers.GetMainCameraGO();
 
         //reincarnation.
         Invoke("Reincarnate", 3f);
@@ -2340,7 +2337,7 @@ public class GameManager : MonoBehaviour
         Dictionary<string, object> ht = new Dictionary<string, object>();
         ht.Add("nickname", PlayerPrefs.GetString("playerName"));
         ht.Add("email", PlayerPrefs.GetString("userEmail"));
-        ht.Add("score", (int)this.min);
+        ht.Add("score", this.min);
         ht.Add("appid", APP_ID_PLACEHOLDER);
         ht.Add("UDID", SystemInfo.deviceUniqueIdentifier);
 

@@ -100,13 +100,13 @@ public class Gun : MonoBehaviour {
 		// read.
 		PlayerPrefs.SetInt(gunName, 0);
 		
-		GameManager gm = (GameManager)FindObjectOfType(typeof(GameManager)) as GameManager;
+		GameManager gm = FindObjectOfType(typeof(GameManager)) as GameManager;
 		if(gm != null) {
 			gm.ShowBullets(gun.Name);
 		}
 		
 		// Finds the first label named "Info" in the scene to show the purchase message.
-		dfLabel b = (from dfLabel label in FindObjectsOfType(typeof(dfLabel)) where label.name == "Info" select label).FirstOrDefault() as dfLabel;
+		dfLabel b = (from dfLabel label in FindObjectsOfType(typeof(dfLabel)) where label.name == "Info" select label).FirstOrDefault();
 		if(b!=null)
 		{
 			b.Text = "You have successfully purchased " + gun.Name;

@@ -10,15 +10,15 @@ public class MenuOptions : MonoBehaviour {
 	public int ShowChat{
 		set{
 			PlayerPrefs.SetInt("Chat", value);
-			con.IsVisible = (value==1)? true : false;
+			con.IsVisible = value==1;
 			if(value == 1){
-				hide.TextColor = (Color32)Color.white;
-				show.TextColor = (Color32)Color.yellow;
+				hide.TextColor = Color.white;
+				show.TextColor = Color.yellow;
 				ServerControl serverControl = FindObjectOfType(typeof(ServerControl)) as ServerControl;
 				serverControl.ShowChat();
 			}else{
-				hide.TextColor = (Color32)Color.yellow;
-				show.TextColor = (Color32)Color.white;
+				hide.TextColor = Color.yellow;
+				show.TextColor = Color.white;
 			}
 		}
 		get{

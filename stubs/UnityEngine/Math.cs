@@ -221,7 +221,7 @@ namespace UnityEngine
 		public static Color white { get { return new Color(1, 1, 1); } }
 		public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
 
-		public static explicit operator Color32(Color c)
+		public static implicit operator Color32(Color c)
 		{
 			return new Color32((byte)(Mathf.Clamp01(c.r) * 255), (byte)(Mathf.Clamp01(c.g) * 255), (byte)(Mathf.Clamp01(c.b) * 255), (byte)(Mathf.Clamp01(c.a) * 255));
 		}
