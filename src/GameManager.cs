@@ -1196,14 +1196,14 @@ public class GameManager : MonoBehaviour
         {
             // Team 1 goes to the red panel and team 2 to the blue one. Every other value,
             // including 0, goes to the neutral panel.
-            if (onePlayer.playerTeam == 1)
+            if (onePlayer.playerTeam == (int)Team.Red)
             {                
                 dfPanel lbl = ((GameObject)Instantiate(this.playerInTeam.gameObject)).GetComponent<dfPanel>(); 
                 spnlRedTeam.AddControl(lbl);                 
                 lbl.gameObject.GetComponent<Drag_PlayerLabel>().SetPlayerName(this, onePlayer.playerName, onePlayer.networkPlayer);
                 lbl.Width = this.spnlRedTeam.Width - 19;
             }
-            else if (onePlayer.playerTeam == 2)
+            else if (onePlayer.playerTeam == (int)Team.Blue)
             {                
                  dfPanel lbl = ((GameObject)Instantiate(this.playerInTeam.gameObject)).GetComponent<dfPanel>(); 
                 spnlBlueTeam.AddControl(lbl); 
@@ -1232,10 +1232,10 @@ public class GameManager : MonoBehaviour
             this.playerLabel.transform.parent = this.spnlRedTeam.transform;
             this.playerLabel.Width = this.spnlRedTeam.Width - 15;
         }
-        Constants.TEAM_PLAYER = 1; //red
+        Constants.TEAM_PLAYER = (int)Team.Red;
         // The network player's ID is its string form parsed as an integer. This is passed to the
         // database along with the new team number: 1 red, 2 blue, 0 none.
-        ChangeTeam(int.Parse(Network.player.ToString()), 1);
+        ChangeTeam(int.Parse(Network.player.ToString()), (int)Team.Red);
     }
 
     public void AddPlayerToBlueTeam()
@@ -1245,8 +1245,8 @@ public class GameManager : MonoBehaviour
             this.playerLabel.transform.parent = this.spnlBlueTeam.transform;
             this.playerLabel.Width = this.spnlBlueTeam.Width - 15;
         }
-        Constants.TEAM_PLAYER = 2; //blue
-        ChangeTeam(int.Parse(Network.player.ToString()), 2);
+        Constants.TEAM_PLAYER = (int)Team.Blue;
+        ChangeTeam(int.Parse(Network.player.ToString()), (int)Team.Blue);
     }
 
     public void AddPlayerToNeutralTeam()
@@ -1256,8 +1256,8 @@ public class GameManager : MonoBehaviour
             this.playerLabel.transform.parent = this.spnlNeutralTeam.transform;
             this.playerLabel.Width = this.spnlNeutralTeam.Width - 15;
         }
-        Constants.TEAM_PLAYER = 0; //none
-        ChangeTeam(int.Parse(Network.player.ToString()), 0);
+        Constants.TEAM_PLAYER = (int)Team.Undeclared;
+        ChangeTeam(int.Parse(Network.player.ToString()), (int)Team.Undeclared);
     }
  
     //izbriti dfLabel kada se izadje iz igre.
@@ -1433,7 +1433,7 @@ public class GameManager : MonoBehaviour
             {
                 // In the team scoreboard, any team other than 1 is listed under blue. The list
                 // keeps the descending kill order of sortedScores.
-                if (onePlayer.playerTeam == 1)
+                if (onePlayer.playerTeam == (int)Team.Red)
                 {
                     dfLabel lbl = ((GameObject)Instantiate(this.lblPNameDM.gameObject)).GetComponent<dfLabel>();
                     string name = onePlayer.playerName;

@@ -124,11 +124,11 @@ public class PlayerDatabase : MonoBehaviour
 		int blue = 0;
 		foreach (PlayerDataClass data in players)
 		{
-			if (data.playerTeam == 1)
+			if (data.playerTeam == (int)Team.Red)
 			{
 				red += data.playerKills;
 			}
-			else if (data.playerTeam == 2)
+			else if (data.playerTeam == (int)Team.Blue)
 			{
 				blue += data.playerKills;
 			}
@@ -137,6 +137,6 @@ public class PlayerDatabase : MonoBehaviour
 		{
 			return -1;
 		}
-		return red > blue ? 1 : 2;
+		return red > blue ? (int)Team.Red : (int)Team.Blue;
 	}
 }
