@@ -1686,18 +1686,18 @@ public class GameManager : MonoBehaviour
                         //cast ray.
                         int layerMask = 1 << 2;
                         layerMask = ~layerMask;
-                        RaycastHit hit1;
+                        RaycastHit hit;
 
                         if (gunSelected.Type != 2)
                         {
                             //probabality to hit in range
                             Ray ray = Helpers.GetMainCameraGO().camera.ScreenPointToRay(GetSpotByAccuracy());
-                            if (Physics.Raycast(ray, out hit1, 100f, layerMask))
+                            if (Physics.Raycast(ray, out hit, 100f, layerMask))
                             {
                                 //if is enemy, do damage.
-                                if (hit1.transform.tag == "Enemy")
+                                if (hit.transform.tag == "Enemy")
                                 {
-                                    hit1.transform.SendMessage("GetDamaged", gunSelected.Damage, SendMessageOptions.DontRequireReceiver);
+                                    hit.transform.SendMessage("GetDamaged", gunSelected.Damage, SendMessageOptions.DontRequireReceiver);
                                 }
                                 else
                                 {									
@@ -1732,8 +1732,8 @@ public class GameManager : MonoBehaviour
                                     	// The hole is pushed 0.01 units along the surface normal
                                     	// so it sits just in front of the hit surface. It is
                                     	// rotated so its back (-forward) faces along the normal.
-                                    	bulletHolePool[i].transform.position = hit1.point + hit1.normal * 0.01f;
-                                    	bulletHolePool[i].transform.rotation = Quaternion.FromToRotation(-Vector3.forward, hit1.normal);
+                                    	bulletHolePool[i].transform.position = hit.point + hit.normal * 0.01f;
+                                    	bulletHolePool[i].transform.rotation = Quaternion.FromToRotation(-Vector3.forward, hit.normal);
                                 	}
                                 }
                             }
@@ -1743,41 +1743,41 @@ public class GameManager : MonoBehaviour
                             for (int i = 0; i < 6; i++)
                             {
                                 Ray ray = Helpers.GetMainCameraGO().camera.ScreenPointToRay(GetSpotByAccuracyShotgun());
-                                if (Physics.Raycast(ray, out hit1, 100f, layerMask))
+                                if (Physics.Raycast(ray, out hit, 100f, layerMask))
                                 {
                                     //if is enemy, do damage.
-                                    if (hit1.transform.tag == "Enemy")
+                                    if (hit.transform.tag == "Enemy")
                                     {
-                                        hit1.transform.SendMessage("GetDamaged", gunSelected.Damage, SendMessageOptions.DontRequireReceiver);
+                                        hit.transform.SendMessage("GetDamaged", gunSelected.Damage, SendMessageOptions.DontRequireReceiver);
                                     }
                                     else
                                     {										
 										//get bullet from pool.
-                                		int i1 = -1;
+                                		int hole = -1;
                                 		bool obtained = false;
                                     
                                 		do
                                 		{
-                                    		i1 = i1 + 1;
-                                    		if (!bulletHolePool[i1].activeInHierarchy)
+                                    		hole = hole + 1;
+                                    		if (!bulletHolePool[hole].activeInHierarchy)
                                     		{
                                         		obtained = true;
                                     		}
                                     
-                                    		if (i1 == (bulletHolePool.Length - 1) && !obtained)
+                                    		if (hole == (bulletHolePool.Length - 1) && !obtained)
                                     		{
                                         		obtained = true;
-                                        		i1 = -1;
+                                        		hole = -1;
                                     		}
                                 		}
                                 		while (!obtained);                                   
                                     
-                                		if (i1 >= 0)
+                                		if (hole >= 0)
                                 		{
                                     		//activate bullet.
-                                    		bulletHolePool[i1].SetActive(true);
-                                    		bulletHolePool[i1].transform.position = hit1.point + hit1.normal * 0.01f;
-                                    		bulletHolePool[i1].transform.rotation = Quaternion.FromToRotation(-Vector3.forward, hit1.normal);
+                                    		bulletHolePool[hole].SetActive(true);
+                                    		bulletHolePool[hole].transform.position = hit.point + hit.normal * 0.01f;
+                                    		bulletHolePool[hole].transform.rotation = Quaternion.FromToRotation(-Vector3.forward, hit.normal);
                                 		}									
                                     }                                    
 
